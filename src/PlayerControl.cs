@@ -118,14 +118,15 @@ public class PlayerControl : MonoBehaviour
         }
 
         CheckGround();
-        Run();
-        FilpSprite();
 
-        // While hit-flashing the player can still run but cannot jump, attack or dash.
+        // While hit-flashing the player keeps the knock-back and cannot run, jump, attack or dash.
         if (isFlash)
         {
             return;
         }
+
+        Run();
+        FilpSprite();
 
         Jump();
 
