@@ -63,6 +63,7 @@ public class PlayerControl : MonoBehaviour
     private bool isDashing;
 
     private bool isFlash;
+    private bool isDead;
     void Start()
     {
         rb = gameObject.GetComponent<Rigidbody2D>();
@@ -82,10 +83,13 @@ public class PlayerControl : MonoBehaviour
         if (hp <= 0)
         {
             hp = 0;
-            animator.SetTrigger("Death");
-            // Runs each frame while hp ≤ 0, so several Gameover coroutines start and each reloads
-            // the scene.
-            StartCoroutine(Gameover());
+            // Death plays and the reload starts once, not again on each frame until it lands.
+            if (!isDead)
+            {
+                isDead = true;
+                animator.SetTrigger("Death");
+                StartCoroutine(Gameover());
+            }
         }
         if (hp > maxHp)
         {
@@ -303,7 +307,11 @@ public class PlayerControl : MonoBehaviour
         rb.velocity = new Vector2(transform.localScale.x * dashingPower, 0);
         SoundManeger.instance.SdDash();
         yield return new WaitForSeconds(dashingTime);
-        rb.gravityScale = 1f;
+        // A hit on the ground keeps gravity off until Flash turns the collider back on.
+        if (GetComponent<Collider2D>().enabled)
+        {
+            rb.gravityScale = 1f;
+        }
         isDashing = false;
         yield return new WaitForSeconds(dashingCooldown);
         canDash = true;
