@@ -130,7 +130,7 @@ public class PlayerControl : MonoBehaviour
         }
 
         Run();
-        FilpSprite();
+        FlipSprite();
 
         Jump();
 
@@ -207,7 +207,7 @@ public class PlayerControl : MonoBehaviour
             rb.velocity = new Vector2(Input.GetAxisRaw("Horizontal") * speed, rb.velocity.y);
         }
     }
-    private void FilpSprite()
+    private void FlipSprite()
     {
         // Facing follows velocity; when standing, arrow keys can turn the player during an attack.
         if(Mathf.Abs(rb.velocity.x) > Mathf.Epsilon)
