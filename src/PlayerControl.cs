@@ -237,8 +237,6 @@ public class PlayerControl : MonoBehaviour
             rb.velocity = new Vector2(rb.velocity.x, jumpSpeed);
             SoundManeger.instance.SdJump();
         }
-
-        return;
     }
 
     private void TakeDamage(int damage)
