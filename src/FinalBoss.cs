@@ -53,7 +53,7 @@ public class FinalBoss : MonoBehaviour
         {
             // Setting attackAni freezes movement below until BossAttack clears it 1.1 s later.
             attackAni = true;
-            transform.Translate(new Vector3(0, 0, 0));
+            transform.Translate(Vector3.zero);
             // A new attack can start while one is running, because only attackAni blocks movement,
             // not this check.
             StartCoroutine(BossAttack());
