@@ -32,7 +32,7 @@ public class NextScene : MonoBehaviour
         {
             // Scales 0..0.9 to 0..1, so 0.45 logs as 50%.
             float progress = Mathf.Clamp01(async.progress / 0.9f);
-            Debug.Log(((progress * 100).ToString("n0") + "%"));
+            Debug.Log((progress * 100).ToString("n0") + "%");
             if(progress == 1)
             {
                 async.allowSceneActivation = true;
